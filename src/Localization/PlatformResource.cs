@@ -1,0 +1,3 @@
+namespace IxvoLio.Abp.Platform.Localization;
+
+public class PlatformResource;
