@@ -1,5 +1,6 @@
 using System.Net.Http.Json;
 using IxvoLio.Abp.Platform.Encrypts;
+using IxvoLio.Abp.Platform.SysCodes;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Xunit;
 
@@ -21,5 +22,21 @@ public class PlatformApiTests
         Assert.NotEqual("hello", encrypted.Text);
         var decrypted = await PostAsync<RsaEncryptOutputDto>("api/platform/rsa/decrypt", encrypted);
         Assert.Equal("hello", decrypted.Text);
+    }
+
+    [Fact]
+    public async Task SysCode_regenerate_closes_codes_up_after_delete()
+    {
+        var top = await PostAsync<SysCodeDto>("api/platform/syscode", new CreateSysCodeDto { StandardCode = "top" });
+        var children = await PostAsync<List<SysCodeDto>>("api/platform/syscode/many", new CreateManySysCodeDto
+        {
+            Items = [new() { ParentId = top.Id }, new() { ParentId = top.Id, StandardCode = "b" }]
+        });
+        Assert.Equal("00001 00001.00001 00001.00002", $"{top.Code} {children[0].Code} {children[1].Code}");
+        (await _client.DeleteAsync($"api/platform/syscode?id={children[0].Id}")).EnsureSuccessStatusCode();
+        (await _client.PutAsync($"api/platform/syscode/regenerate-code?parentId={top.Id}", null)).EnsureSuccessStatusCode();
+        var left = Assert.Single(await _client.GetFromJsonAsync<List<SysCodeDto>>(
+            "api/platform/syscode/children/by-standardCode?topStandardCode=top"));
+        Assert.Equal("b 00001.00001", $"{left.StandardCode} {left.Code}");
     }
 }
