@@ -1,7 +1,9 @@
 using System.Net.Http.Json;
+using IxvoLio.Abp.Platform.Blobs;
 using IxvoLio.Abp.Platform.Encrypts;
 using IxvoLio.Abp.Platform.SysCodes;
 using Microsoft.AspNetCore.Mvc.Testing;
+using Volo.Abp.Application.Dtos;
 using Xunit;
 
 namespace IxvoLio.Abp.Platform.Tests;
@@ -38,5 +40,17 @@ public class PlatformApiTests
         var left = Assert.Single(await _client.GetFromJsonAsync<List<SysCodeDto>>(
             "api/platform/syscode/children/by-standardCode?topStandardCode=top"));
         Assert.Equal("b 00001.00001", $"{left.StandardCode} {left.Code}");
+    }
+
+    [Fact]
+    public async Task Blob_upload_downloads_renames_and_lists()
+    {
+        var form = new MultipartFormDataContent { { new ByteArrayContent([1, 2, 3]), "File", "a.bin" } };
+        var file = await (await _client.PostAsync("api/platform/blob-file/upload", form)).Content.ReadFromJsonAsync<BlobFileDto>();
+        Assert.Equal([1, 2, 3], await _client.GetByteArrayAsync($"api/platform/blob-file/{file.Id}"));
+        await _client.PutAsJsonAsync($"api/platform/blob-file/rename?id={file.Id}", new BlobFileReNameDto { FileName = "b.bin" });
+        var list = await _client.GetFromJsonAsync<PagedResultDto<BlobFileDto>>("api/platform/blob-file?filter=b.bin");
+        Assert.Equal(file.Id, Assert.Single(list.Items).Id);
+        Assert.Equal(404, (int)(await _client.GetAsync($"api/platform/blob-file/{Guid.NewGuid()}")).StatusCode);
     }
 }
