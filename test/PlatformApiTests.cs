@@ -1,3 +1,4 @@
+using System.Net;
 using System.Net.Http.Json;
 using IxvoLio.Abp.Platform.Blobs;
 using IxvoLio.Abp.Platform.Encrypts;
@@ -51,6 +52,6 @@ public class PlatformApiTests
         await _client.PutAsJsonAsync($"api/platform/blob-file/rename?id={file.Id}", new BlobFileReNameDto { FileName = "b.bin" });
         var list = await _client.GetFromJsonAsync<PagedResultDto<BlobFileDto>>("api/platform/blob-file?filter=b.bin");
         Assert.Equal(file.Id, Assert.Single(list.Items).Id);
-        Assert.Equal(404, (int)(await _client.GetAsync($"api/platform/blob-file/{Guid.NewGuid()}")).StatusCode);
+        Assert.Equal(HttpStatusCode.NotFound, (await _client.GetAsync($"api/platform/blob-file/{Guid.NewGuid()}")).StatusCode);
     }
 }
