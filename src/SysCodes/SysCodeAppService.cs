@@ -89,7 +89,7 @@ public class SysCodeAppService(PlatformDbContext db) : ISysCodeAppService, ITran
 
     public async Task<List<SysCodeDto>> FindChildrenAsync(long? parentId, bool recursive)
     {
-        var prefix = parentId == null ? "" : (await FindAsync(parentId.Value))?.Code + ".";
+        var prefix = !recursive || parentId == null ? "" : (await FindAsync(parentId.Value))?.Code + ".";
         return await db.SysCodes.Where(x => recursive ? x.Code.StartsWith(prefix) : x.ParentId == parentId)
             .OrderBy(x => x.Code).ToListAsync();
     }
